@@ -1,0 +1,143 @@
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+// Tests change the working directory, where FileManager looks for the quiz bank.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ConsoleApplication5.Tests
+{
+    public class FormTests
+    {
+        // The build copies the shipped bank beside the program.
+        static readonly string shippedBank = System.AppDomain.CurrentDomain.BaseDirectory;
+
+        // Creates the form as Program does and shows it, so its buttons answer PerformClick.
+        static MyForm Open()
+        {
+            Directory.SetCurrentDirectory(shippedBank);
+            MyForm form = new MyForm();
+            form.Show();
+            return form;
+        }
+
+        static T Get<T>(MyForm form, string name)
+        {
+            return (T)typeof(MyForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        static string Text(MyForm form, string name) => Get<Control>(form, name).Text;
+        static bool Shown(MyForm form, string name) => Get<Control>(form, name).Visible;
+        static void Press(MyForm form, string name) => Get<Button>(form, name).PerformClick();
+        static void Choose(MyForm form, int answer) => Get<RadioButton>(form, "btnAnswer" + answer).PerformClick();
+
+        [Fact]
+        public void StartOpensOnTheWelcomePage()
+        {
+            using (MyForm form = Open())
+            {
+                Assert.Equal("0 out of 4", Text(form, "lblQuestionCounter"));
+                Assert.Equal("0 out of 4", Text(form, "lblAnswerCounter"));
+                Assert.Equal("Begin", Text(form, "btnNext"));
+                Assert.False(Shown(form, "btnBack"));
+                Assert.False(Shown(form, "btnSubmit"));
+                Assert.False(Shown(form, "btnAnswer1"));
+            }
+        }
+
+        [Fact]
+        public void PageShowsTheQuestionFromTheBank()
+        {
+            using (MyForm form = Open())
+            {
+                Press(form, "btnNext");
+                Assert.Equal(new[] { "Q1", "AB-101", "Gauges" }, new[] { Text(form, "tbQuestionName1"), Text(form, "tbQuestionName2"), Text(form, "tbQuestionName3") });
+                Assert.Equal("gauge.png", Text(form, "lblPictureAnswer"));
+                Assert.Equal("q1.wav", Text(form, "lblSpeechAnswer"));
+                Assert.Equal("2", Text(form, "lblDifficultyAnswer"));
+                Assert.Equal("A", Text(form, "lblFlagsAnswer"));
+                Assert.Equal("Incompatiblities:  Q3", Text(form, "lblIncompatibilities"));
+                Assert.Equal("Legal Reference: 49 CFR 393.51", Text(form, "lblLegalRef"));
+                Assert.Equal("Manual Reference: Manual 5.2", Text(form, "lblManualRef"));
+                Assert.Equal("Effective Date: 2020-01-01", Text(form, "lblEffectiveDate"));
+                Assert.Equal("Ineffective Date: 2030-12-31", Text(form, "lblIneffectiveDate"));
+                Assert.Equal("What does the low air pressure warning tell the driver?", Text(form, "lblQuestionText"));
+                Assert.Equal("Air pressure in a service tank has fallen below about 60 psi.", Text(form, "lblAnswer2"));
+                Assert.Equal("The air dryer needs to be drained.", Text(form, "lblAnswer4"));
+                Assert.True(Shown(form, "btnAnswer4"));
+                Assert.False(Shown(form, "btnAnswer5"));
+                Assert.Equal("The warning comes on before the spring brakes apply, so the driver can stop safely.", Text(form, "lblDescription"));
+            }
+        }
+
+        [Fact]
+        public void BeginNextAndBackMoveThroughTheQuestions()
+        {
+            using (MyForm form = Open())
+            {
+                Press(form, "btnNext");
+                Assert.Equal("1 out of 4", Text(form, "lblQuestionCounter"));
+                Assert.False(Shown(form, "btnBack"));
+                Press(form, "btnNext");
+                Assert.Equal("2 out of 4", Text(form, "lblQuestionCounter"));
+                Assert.True(Shown(form, "btnBack"));
+                Press(form, "btnNext");
+                Press(form, "btnNext");
+                Assert.Equal("4 out of 4", Text(form, "lblQuestionCounter"));
+                Assert.False(Shown(form, "btnNext"));
+                Press(form, "btnBack");
+                Assert.Equal("3 out of 4", Text(form, "lblQuestionCounter"));
+                Assert.True(Shown(form, "btnNext"));
+                Press(form, "btnBack");
+                Press(form, "btnBack");
+                Assert.Equal("1 out of 4", Text(form, "lblQuestionCounter"));
+                Assert.False(Shown(form, "btnBack"));
+            }
+        }
+
+        [Fact]
+        public void AnswerIsStoredCountedAndShownAgain()
+        {
+            using (MyForm form = Open())
+            {
+                Press(form, "btnNext");
+                Choose(form, 3);
+                Assert.Equal(3, form.fileManager.QuestionBlocks[1].Answer);
+                Assert.Equal("1 out of 4", Text(form, "lblAnswerCounter"));
+                Press(form, "btnNext");
+                Assert.False(Get<RadioButton>(form, "btnAnswer3").Checked);
+                Press(form, "btnBack");
+                Assert.True(Get<RadioButton>(form, "btnAnswer3").Checked);
+            }
+        }
+
+        [Fact]
+        public void SubmitGradesTheAnswersGiven()
+        {
+            using (MyForm form = Open())
+            {
+                Press(form, "btnNext");
+                foreach (int answer in new[] { 2, 2, 3, 4 })
+                {
+                    Choose(form, answer);
+                    Press(form, "btnNext");
+                }
+                Press(form, "btnSubmit");
+                Assert.True(Shown(form, "lblCongratulations"));
+                Assert.Equal("Congratulations! You answered 3 out of 4 questions correctly", Text(form, "lblCongratulations"));
+                Assert.False(Get<RadioButton>(form, "btnAnswer1").Enabled);
+            }
+        }
+
+        [Fact]
+        public void PageFollowsTheNewSize()
+        {
+            using (MyForm form = Open())
+            {
+                form.Width = 800;
+                Assert.Equal(800 - 100 - 14, Get<Button>(form, "btnSubmit").Left);
+            }
+        }
+    }
+}
