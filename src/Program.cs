@@ -97,9 +97,8 @@ namespace ConsoleApplication5 {
             }
         }
         private void extractPictureAndSpeech(string lineToBeParsed, QuestionBlock questionBlock) {
-            // The picture name runs from just after the folder prefix to the next space; unlike
-            // the speech name, a picture name at the very end of the line loses its last
-            // character.
+            // The picture name runs from just after the folder prefix to the next space or the
+            // end of the line.
             Int32 index = lineToBeParsed.IndexOf(pictureKey);
             if (index > -1) {
                 Int32 length = pictureKey.Length;
@@ -109,6 +108,9 @@ namespace ConsoleApplication5 {
                 while ((index < Length) && (ch != whiteSpace)) {
                     questionBlock.Picture += ch;
                     ch = lineToBeParsed[index++];
+                }
+                if ((index == Length) && (ch != whiteSpace)) {
+                    questionBlock.Picture += ch;
                 }
             }
             index = lineToBeParsed.IndexOf(speechesKey);
@@ -503,10 +505,11 @@ namespace ConsoleApplication5 {
                 if (blankLines < MaxBlankLines) {
                     if (index < IndexMax) { index++; }
                     lineToBeParsed = AirBrakeSumText[index];
-                    if (lineToBeParsed.Length > 0) { extractAnswerText5(lineToBeParsed, questionBlock); };
+                    if (lineToBeParsed.Length > 0) { extractAnswerText5(lineToBeParsed, questionBlock); lineToBeParsed = string.Empty; };
                 }
-                // When the fifth answer line is blank, this skips ahead to find the description;
-                // the post-increment on the read means the index ends one past the line just read.
+                // The fifth answer line, blank or read above, is passed over, so the description is
+                // read from the line after it; the post-increment on the read means the index ends
+                // one past the line just read.
                 while ((lineToBeParsed.Length == 0) && (index < IndexMax)) {
                     index++;
                     lineToBeParsed = AirBrakeSumText[index++];

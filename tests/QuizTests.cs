@@ -118,7 +118,7 @@ namespace ConsoleApplication5.Tests
             using (MyForm form = Open())
             {
                 Press(form, "btnNext");
-                foreach (int answer in new[] { 2, 2, 3, 4 })
+                foreach (int answer in new[] { 2, 2, 5, 4 })
                 {
                     Choose(form, answer);
                     Press(form, "btnNext");
@@ -138,6 +138,67 @@ namespace ConsoleApplication5.Tests
                 form.Width = 800;
                 Assert.Equal(800 - 100 - 14, Get<Button>(form, "btnSubmit").Left);
             }
+        }
+    }
+
+    public class FileManagerTests
+    {
+        const string bank = @"#ver 1
+Q1 N2 N3
+speeches/s1.wav pictures/p1.png
+3AB Q2 Q3 ""%49 CFR 393.51"" ""%Manual 5.2""
+2020-01-01 2030-12-31
+Question one
+a
+b
+c
+d
+*e
+Description one
+
+Q2 M2 M3
+pictures/p2.png
+1 ""%49 CFR 396"" ""%Manual 6""
+2021-01-01 2031-12-31
+Question two
+*a
+b
+
+
+
+Description two
+";
+
+        [Fact]
+        public void BankLoadsAsWritten()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Quiz Bank.txt"), bank);
+            Directory.SetCurrentDirectory(folder);
+            FileManager fileManager = new FileManager();
+
+            Assert.Equal(2, fileManager.QuestionBlocks.Count);
+            QuestionBlock five = fileManager.QuestionBlocks[0];
+            Assert.Equal(5, five.Correct);
+            Assert.Equal("e", five.AnswerText5);
+            Assert.Equal("Description one", five.DescriptionText);
+            Assert.Equal("p1.png", five.Picture);
+            Assert.Equal("s1.wav", five.Speech);
+            Assert.Equal("3", five.Difficulty);
+            Assert.Equal("AB", five.Flags);
+            Assert.Equal(new[] { "Q2", "Q3" }, five.Incompatibilities);
+            Assert.Equal("49 CFR 393.51", five.LegalReference);
+            Assert.Equal("Manual 5.2", five.ManualReference);
+
+            QuestionBlock next = fileManager.QuestionBlocks[1];
+            Assert.Equal(new[] { "Q2", "M2", "M3" }, new[] { next.QuestionName1, next.QuestionName2, next.QuestionName3 });
+            Assert.Equal("p2.png", next.Picture);
+            Assert.Equal("", next.Flags);
+            Assert.Empty(next.Incompatibilities);
+            Assert.Equal(1, next.Correct);
+            Assert.Equal("Description two", next.DescriptionText);
+            Assert.Equal("2031-12-31", next.IneffectiveDate);
         }
     }
 }
