@@ -511,9 +511,6 @@ namespace ConsoleApplication5
 
             lblWarningSubmit.ForeColor = Color.White;
             lblWarningSubmit.Text = "Warning! You have not answered all of the questions." + "    Are you sure that you want to submit?";
-            // Added early, so it sits above the question controls. Its two buttons are added after
-            // it, so the label would cover them. Change this order with care.
-            this.Controls.Add (lblWarningSubmit);
 
             btnSubmitAnyway.Left = lblWarningSubmit.Left + 20;
             btnSubmitAnyway.Width = 120;
@@ -530,6 +527,9 @@ namespace ConsoleApplication5
             btnGoBack.Text = "Go Back";
             btnGoBack.Visible = false;
             this.Controls.Add (btnGoBack);
+            // Added early, so it sits above the question controls, and after its two buttons, so
+            // they sit above it. Change this order with care.
+            this.Controls.Add (lblWarningSubmit);
 
 
             //Congratulations

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -127,6 +128,30 @@ namespace ConsoleApplication5.Tests
                 Assert.True(Shown(form, "lblCongratulations"));
                 Assert.Equal("Congratulations! You answered 3 out of 4 questions correctly", Text(form, "lblCongratulations"));
                 Assert.False(Get<RadioButton>(form, "btnAnswer1").Enabled);
+            }
+        }
+
+        [Fact]
+        public void WarningButtonsCloseItOrGradeAnyway()
+        {
+            using (MyForm form = Open())
+            {
+                Press(form, "btnNext");
+                Choose(form, 2);
+                Press(form, "btnSubmit");
+                Assert.True(Shown(form, "lblWarningSubmit"));
+                foreach (string name in new[] { "btnSubmitAnyway", "btnGoBack" })
+                {
+                    Button button = Get<Button>(form, name);
+                    Point centre = new Point(button.Left + button.Width / 2, button.Top + button.Height / 2);
+                    Assert.Same(button, form.GetChildAtPoint(centre));
+                }
+                Press(form, "btnGoBack");
+                Assert.False(Shown(form, "lblWarningSubmit"));
+                Assert.Equal(2, form.fileManager.QuestionBlocks[1].Answer);
+                Press(form, "btnSubmit");
+                Press(form, "btnSubmitAnyway");
+                Assert.Equal("Congratulations! You answered 1 out of 4 questions correctly", Text(form, "lblCongratulations"));
             }
         }
 
