@@ -65,14 +65,18 @@ namespace ConsoleApplication5 {
             if (index < length) {
                 char ch = lineToBeParsed[index++];
                 // Each loop reads one character ahead, so when the line ends the last character is
-                // still in ch and has not been added; the check after the third token appends it
-                // so a name ending the line is not cut short.
+                // still in ch and has not been added; the check after each token appends it to that
+                // token and steps the index past the end, so no later check appends it again.
                 while ((index < length) && (ch == whiteSpace)) {
                     ch = lineToBeParsed[index++];
                 }
                 while ((index < length) && (ch != whiteSpace)) {
                     questionBlock.QuestionName1 += ch;
                     ch = lineToBeParsed[index++];
+                }
+                if ((index == length) && (ch != whiteSpace)) {
+                    questionBlock.QuestionName1 += ch;
+                    index++;
                 }
                 while ((index < length) && (ch == whiteSpace)) {
                     ch = lineToBeParsed[index++];
@@ -81,6 +85,10 @@ namespace ConsoleApplication5 {
                     questionBlock.QuestionName2 += ch;
                     ch = lineToBeParsed[index++];
                 }
+                if ((index == length) && (ch != whiteSpace)) {
+                    questionBlock.QuestionName2 += ch;
+                    index++;
+                }
                 while ((index < length) && (ch == whiteSpace)) {
                     ch = lineToBeParsed[index++];
                 }
@@ -88,10 +96,7 @@ namespace ConsoleApplication5 {
                     questionBlock.QuestionName3 += ch;
                     ch = lineToBeParsed[index++];
                 }
-                // This appends the final character only when the line ended during or after the
-                // third token; with fewer than three tokens the leftover character lands in the
-                // third name.
-                if (index == length) {
+                if ((index == length) && (ch != whiteSpace)) {
                     questionBlock.QuestionName3 += ch;
                 }
             }
@@ -100,7 +105,7 @@ namespace ConsoleApplication5 {
             // The picture name runs from just after the folder prefix to the next space or the
             // end of the line.
             Int32 index = lineToBeParsed.IndexOf(pictureKey);
-            if (index > -1) {
+            if ((index > -1) && (index + pictureKey.Length < lineToBeParsed.Length)) {
                 Int32 length = pictureKey.Length;
                 Int32 Length = lineToBeParsed.Length;
                 index += length;
@@ -114,7 +119,7 @@ namespace ConsoleApplication5 {
                 }
             }
             index = lineToBeParsed.IndexOf(speechesKey);
-            if (index > -1) {
+            if ((index > -1) && (index + speechesKey.Length < lineToBeParsed.Length)) {
                 Int32 length = speechesKey.Length;
                 Int32 Length = lineToBeParsed.Length;
                 index += length;
@@ -161,7 +166,7 @@ namespace ConsoleApplication5 {
             // reference. For example, "3A Q12 Q15 %49CFR" gives the exclusions "Q12" and "Q15".
             while ((!legalReference) && (index < length)) {
                 char ch2 = ch;
-                if ((index + 1) < length) ch2 = lineToBeParsed[index + 1];
+                if (index < length) ch2 = lineToBeParsed[index];
                 if (index < length) {
                     switch (ch) {
                         case (char)whiteSpace:
@@ -189,6 +194,7 @@ namespace ConsoleApplication5 {
                                 }
                             else if ((ch == doubleQuote) && (ch2 == perCent)) {
                                 ch = lineToBeParsed[index++];
+                                quoteFound = true;
                                 incompatibility = "";
                                 legalReference = true;
                                 }
@@ -241,6 +247,9 @@ namespace ConsoleApplication5 {
                         ch = lineToBeParsed[index++];
                     }
                 }
+                    if ((!eof) && (ch != doubleQuote) && (ch != whiteSpace)) {
+                        questionBlock.LegalReference += ch;
+                    }
                 }
             }
             // The manual reference follows the same rules as the legal reference and is read only
@@ -286,6 +295,9 @@ namespace ConsoleApplication5 {
                             ch = lineToBeParsed[index++];
                         }
                     }   
+                    if ((!manualEof) && (ch != doubleQuote) && (ch != whiteSpace)) {
+                        questionBlock.ManualReference += ch;
+                    }
                 }
             }   
             }                                               // We have the manual reference.
@@ -302,6 +314,10 @@ namespace ConsoleApplication5 {
                     questionBlock.EffectiveDate += ch;
                     ch = lineToBeParsed[index++];
                 }
+                if ((index == length) && (ch != whiteSpace)) {
+                    questionBlock.EffectiveDate += ch;
+                    index++;
+                }
                 while ((index < length) && (ch ==  whiteSpace)) {
                     ch = lineToBeParsed[index++];
                 }
@@ -312,7 +328,7 @@ namespace ConsoleApplication5 {
             }
             // This check sits outside the length test, so a one-character line still puts that
             // character into the ineffective date.
-            if (index == length) {
+            if ((index == length) && (ch != whiteSpace)) {
                 questionBlock.IneffectiveDate += ch;
             }
         }
@@ -508,12 +524,13 @@ namespace ConsoleApplication5 {
                     if (lineToBeParsed.Length > 0) { extractAnswerText5(lineToBeParsed, questionBlock); lineToBeParsed = string.Empty; };
                 }
                 // The fifth answer line, blank or read above, is passed over, so the description is
-                // read from the line after it; the post-increment on the read means the index ends
-                // one past the line just read.
+                // read from the first line after it that is not blank; the step after the loop leaves
+                // the index one past the line just read.
                 while ((lineToBeParsed.Length == 0) && (index < IndexMax)) {
                     index++;
-                    lineToBeParsed = AirBrakeSumText[index++];
+                    lineToBeParsed = AirBrakeSumText[index];
                 }
+                index++;
                 if (lineToBeParsed.Length > 0) { extractDescriptor(lineToBeParsed, questionBlock); }
                 // Place latest subblock into list
                 QuestionBlocks.Add(questionBlock);

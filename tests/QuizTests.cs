@@ -171,7 +171,7 @@ namespace ConsoleApplication5.Tests
         const string bank = @"#ver 1
 Q1 N2 N3
 speeches/s1.wav pictures/p1.png
-3AB Q2 Q3 ""%49 CFR 393.51"" ""%Manual 5.2""
+3AB Q2 Q3 ""%49 CFR 393.51"" %Manual5.2
 2020-01-01 2030-12-31
 Question one
 a
@@ -191,7 +191,20 @@ b
 
 
 
+
 Description two
+
+Q3 M3
+speeches/s3.wav pictures/
+2 Q1 %49CFR396
+2022-01-01
+Question three
+*a
+
+
+
+
+Description three
 ";
 
         [Fact]
@@ -203,7 +216,7 @@ Description two
             Directory.SetCurrentDirectory(folder);
             FileManager fileManager = new FileManager();
 
-            Assert.Equal(2, fileManager.QuestionBlocks.Count);
+            Assert.Equal(3, fileManager.QuestionBlocks.Count);
             QuestionBlock five = fileManager.QuestionBlocks[0];
             Assert.Equal(5, five.Correct);
             Assert.Equal("e", five.AnswerText5);
@@ -214,7 +227,7 @@ Description two
             Assert.Equal("AB", five.Flags);
             Assert.Equal(new[] { "Q2", "Q3" }, five.Incompatibilities);
             Assert.Equal("49 CFR 393.51", five.LegalReference);
-            Assert.Equal("Manual 5.2", five.ManualReference);
+            Assert.Equal("Manual5.2", five.ManualReference);
 
             QuestionBlock next = fileManager.QuestionBlocks[1];
             Assert.Equal(new[] { "Q2", "M2", "M3" }, new[] { next.QuestionName1, next.QuestionName2, next.QuestionName3 });
@@ -224,6 +237,17 @@ Description two
             Assert.Equal(1, next.Correct);
             Assert.Equal("Description two", next.DescriptionText);
             Assert.Equal("2031-12-31", next.IneffectiveDate);
+
+            // Two names, a picture folder ending the line, an unquoted legal reference after an
+            // exclusion and ending the line, and no ineffective date.
+            QuestionBlock last = fileManager.QuestionBlocks[2];
+            Assert.Equal(new[] { "Q3", "M3", "" }, new[] { last.QuestionName1, last.QuestionName2, last.QuestionName3 });
+            Assert.Equal("", last.Picture);
+            Assert.Equal(new[] { "Q1" }, last.Incompatibilities);
+            Assert.Equal("49CFR396", last.LegalReference);
+            Assert.Equal("2022-01-01", last.EffectiveDate);
+            Assert.Equal("", last.IneffectiveDate);
+            Assert.Equal("Description three", last.DescriptionText);
         }
     }
 }
