@@ -447,8 +447,8 @@ namespace ConsoleApplication5
                 btnBack.Visible = false;
             }
 
-            // The welcome block shows Begin and no Submit. Every other block shows Next and
-            // Submit.
+            // The welcome block shows Begin and no Submit. Every other block shows Next, and
+            // Submit until the answers have been graded.
             if (currentQuestionBlock == 0)
             {
                 btnNext.Text = "Begin";
@@ -459,8 +459,8 @@ namespace ConsoleApplication5
             else
             {
                 btnNext.Text = "Next";
-                btnSubmit.Visible = true;
-                btnSubmit.Enabled = true;
+                btnSubmit.Visible = !lblCongratulations.Visible;
+                btnSubmit.Enabled = !lblCongratulations.Visible;
             }
         }
 
