@@ -162,8 +162,9 @@ namespace ConsoleApplication5 {
             bool manualReference = false;
             bool quoteFound = false;
             // Tokens separated by single spaces are collected as excluded question names until a
-            // space followed by a percent sign, or a double quote, marks the start of the legal
-            // reference. For example, "3A Q12 Q15 %49CFR" gives the exclusions "Q12" and "Q15".
+            // percent sign, or a double quote, marks the start of the legal reference; a space
+            // right before the percent sign still ends the last name. For example,
+            // "3A Q12 Q15 %49CFR" gives the exclusions "Q12" and "Q15", and "3A %49CFR" none.
             while ((!legalReference) && (index < length)) {
                 char ch2 = ch;
                 if (index < length) ch2 = lineToBeParsed[index];
@@ -171,6 +172,7 @@ namespace ConsoleApplication5 {
                     switch (ch) {
                         case (char)whiteSpace:
                         case doubleQuote:
+                        case perCent:
 
                             // A space not followed by a percent sign ends one excluded name; every
                             // space adds an entry, so two spaces in a row add an empty string to
@@ -196,6 +198,9 @@ namespace ConsoleApplication5 {
                                 ch = lineToBeParsed[index++];
                                 quoteFound = true;
                                 incompatibility = "";
+                                legalReference = true;
+                                }
+                            else if (ch == perCent) {
                                 legalReference = true;
                                 }
                             break;

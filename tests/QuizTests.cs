@@ -183,7 +183,7 @@ Description one
 
 Q2 M2 M3
 pictures/p2.png
-1 ""%49 CFR 396"" ""%Manual 6""
+1 %49CFR396 ""%Manual 6""
 2021-01-01 2031-12-31
 Question two
 *a
@@ -234,6 +234,8 @@ Description three
             Assert.Equal("p2.png", next.Picture);
             Assert.Equal("", next.Flags);
             Assert.Empty(next.Incompatibilities);
+            Assert.Equal("49CFR396", next.LegalReference);
+            Assert.Equal("Manual 6", next.ManualReference);
             Assert.Equal(1, next.Correct);
             Assert.Equal("Description two", next.DescriptionText);
             Assert.Equal("2031-12-31", next.IneffectiveDate);
