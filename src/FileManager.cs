@@ -59,7 +59,7 @@ namespace ConsoleApplication5 {
             }
             return version;
         }
-        private void extractQuestions1_2_3(string lineToBeParsed, QuestionBlock questionBlock) {
+        private void extractQuestionNames(string lineToBeParsed, QuestionBlock questionBlock) {
             Int32 index = 0;
             Int32 length = lineToBeParsed.Length;
             if (index < length) {
@@ -106,31 +106,31 @@ namespace ConsoleApplication5 {
             // end of the line.
             Int32 index = lineToBeParsed.IndexOf(pictureKey);
             if ((index > -1) && (index + pictureKey.Length < lineToBeParsed.Length)) {
-                Int32 length = pictureKey.Length;
-                Int32 Length = lineToBeParsed.Length;
-                index += length;
+                Int32 keyLength = pictureKey.Length;
+                Int32 length = lineToBeParsed.Length;
+                index += keyLength;
                 char ch = lineToBeParsed[index++];
-                while ((index < Length) && (ch != whiteSpace)) {
+                while ((index < length) && (ch != whiteSpace)) {
                     questionBlock.Picture += ch;
                     ch = lineToBeParsed[index++];
                 }
-                if ((index == Length) && (ch != whiteSpace)) {
+                if ((index == length) && (ch != whiteSpace)) {
                     questionBlock.Picture += ch;
                 }
             }
             index = lineToBeParsed.IndexOf(speechesKey);
             if ((index > -1) && (index + speechesKey.Length < lineToBeParsed.Length)) {
-                Int32 length = speechesKey.Length;
-                Int32 Length = lineToBeParsed.Length;
-                index += length;
+                Int32 keyLength = speechesKey.Length;
+                Int32 length = lineToBeParsed.Length;
+                index += keyLength;
                 char ch = lineToBeParsed[index++];
-                while ((index < Length) && (ch != whiteSpace)) {
+                while ((index < length) && (ch != whiteSpace)) {
                     questionBlock.Speech += ch;
                     ch = lineToBeParsed[index++];
                 }
                 // The check on the space keeps a trailing separator out of the speech name when
                 // the line ends right after it.
-                if ((index == Length) && (ch != whiteSpace)) {
+                if ((index == length) && (ch != whiteSpace)) {
                     questionBlock.Speech += ch;
                 }
             }
@@ -480,7 +480,7 @@ namespace ConsoleApplication5 {
                 QuestionBlock questionBlock = new QuestionBlock();
                 Int32 blankLines = 0;
                 string lineToBeParsed = AirBrakeSumText[index];
-                if (lineToBeParsed.Length > 0) { extractQuestions1_2_3(lineToBeParsed, questionBlock); }
+                if (lineToBeParsed.Length > 0) { extractQuestionNames(lineToBeParsed, questionBlock); }
                 else { blankLines++; }
                 // Advancing stops at the last line, so a short file makes the remaining steps
                 // reread that line instead of running past the array.
