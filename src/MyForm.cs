@@ -8,11 +8,11 @@ namespace ConsoleApplication5
     {
         private Color BarColor = Color.MediumAquamarine;
         private Label lblQuestionName1 = new Label ();
-        private Label tbQuestionName1 = new Label ();
+        private Label lblQuestionName1Answer = new Label ();
         private Label lblQuestionName2 = new Label ();
-        private Label tbQuestionName2 = new Label ();
+        private Label lblQuestionName2Answer = new Label ();
         private Label lblQuestionName3 = new Label ();
-        private Label tbQuestionName3 = new Label ();
+        private Label lblQuestionName3Answer = new Label ();
         private Label pictureLabel = new Label ();
         private Label lblPictureAnswer = new Label ();
         private Button btnSpeech = new Button ();
@@ -31,7 +31,7 @@ namespace ConsoleApplication5
         private Label lblLegalRef = new Label ();
         private Label lblManualRef = new Label ();
 
-        private Label tbTopBar = new Label ();
+        private Label lblTopBar = new Label ();
         private Label lblBottomBar = new Label ();
         private Label lblSideBar = new Label ();
         private Label lblSideBorder = new Label ();
@@ -145,11 +145,11 @@ namespace ConsoleApplication5
             int height = 100;
 
             //TopBar
-            tbTopBar.Top = 0;
-            tbTopBar.Left = 0;
+            lblTopBar.Top = 0;
+            lblTopBar.Left = 0;
             // Widths and heights follow the form's current size, which is why the resize handler
             // calls this method again.
-            tbTopBar.Width = this.Width;
+            lblTopBar.Width = this.Width;
 
 			//Submit button
 			btnSubmit.Width = 100;
@@ -162,13 +162,13 @@ namespace ConsoleApplication5
             lblSideBorder2.Height = this.Height;
             lblSideBar.Height = this.Height;
 
-            tbTopBar.Enabled = false;
-            tbTopBar.BackColor = BarColor;
+            lblTopBar.Enabled = false;
+            lblTopBar.BackColor = BarColor;
             // Controls added earlier sit above controls added later, so the bars added here lie
             // behind the labels the constructor added first.
-            this.Controls.Add (tbTopBar);
+            this.Controls.Add (lblTopBar);
 
-            tbTopBar.Height = height;
+            lblTopBar.Height = height;
 
             // Puts the bottom bar at the same height as the Next and Back buttons, which use the
             // same 38 pixel offset. Its height is btnNext.Width, so it matches the square buttons.
@@ -182,24 +182,24 @@ namespace ConsoleApplication5
 
             lblBottomBar.Height = btnNext.Width;
 
-            //Assign info into the textboxes and labels created before
-            tbQuestionName1.Text = questionBlock.QuestionName1;
-            tbQuestionName1.BackColor = BarColor;
-            tbQuestionName1.ForeColor = Color.White;
+            //Assign info into the labels created before
+            lblQuestionName1Answer.Text = questionBlock.QuestionName1;
+            lblQuestionName1Answer.BackColor = BarColor;
+            lblQuestionName1Answer.ForeColor = Color.White;
             // Each name label starts where the one before it ends. This replaces the constructor's
             // smallOffset gaps.
-            tbQuestionName1.Left = lblQuestionName1.Right;
+            lblQuestionName1Answer.Left = lblQuestionName1.Right;
 
-            tbQuestionName2.Text = questionBlock.QuestionName2;
-            tbQuestionName2.Left = tbQuestionName1.Right;
-            tbQuestionName3.Left = tbQuestionName2.Right;
+            lblQuestionName2Answer.Text = questionBlock.QuestionName2;
+            lblQuestionName2Answer.Left = lblQuestionName1Answer.Right;
+            lblQuestionName3Answer.Left = lblQuestionName2Answer.Right;
 
-            tbQuestionName2.BackColor = BarColor;
-            tbQuestionName2.ForeColor = Color.White;
+            lblQuestionName2Answer.BackColor = BarColor;
+            lblQuestionName2Answer.ForeColor = Color.White;
 
-            tbQuestionName3.Text = questionBlock.QuestionName3;
-            tbQuestionName3.ForeColor = Color.White;
-            tbQuestionName3.BackColor = BarColor;
+            lblQuestionName3Answer.Text = questionBlock.QuestionName3;
+            lblQuestionName3Answer.ForeColor = Color.White;
+            lblQuestionName3Answer.BackColor = BarColor;
 
             lblPictureAnswer.Text = questionBlock.Picture;
             lblPictureAnswer.BackColor = BarColor;
@@ -241,7 +241,7 @@ namespace ConsoleApplication5
             btnAnswer5.Width = ButtonWidth;
 
             //Place the question text 10 below the top bar
-            lblQuestionText.Top = tbTopBar.Height + 10;
+            lblQuestionText.Top = lblTopBar.Height + 10;
             // At a width of 600 this is 600 - 10 - 100 = 490 pixels.
             lblQuestionText.Width = (int)(this.Width - QuestionLeft - DistanceFromRightWall);
             lblQuestionText.Text = questionBlock.QuestionText;
@@ -482,9 +482,9 @@ namespace ConsoleApplication5
             int distanceFromTop = 10;
             int verticalOffset = 30;
             int smallOffset = 20;
-            int textBoxWidth = 45;
-            int textBoxWidth2 = 60;
-            int textBoxWidth3 = 70;
+            int questionNameWidth1 = 45;
+            int questionNameWidth2 = 60;
+            int questionNameWidth3 = 70;
 
             int instructionTop = this.Top;
             int instructionHeight = 300;
@@ -516,7 +516,7 @@ namespace ConsoleApplication5
             btnSubmitAnyway.Width = 120;
             // Both buttons sit 20 pixels above the warning box's bottom edge, one near each side.
             btnSubmitAnyway.Top = lblWarningSubmit.Bottom - btnSubmitAnyway.Height - 20;
-            btnSubmitAnyway.Click += new System.EventHandler (btnSubmitAnway_Click);
+            btnSubmitAnyway.Click += new System.EventHandler (btnSubmitAnyway_Click);
             btnSubmitAnyway.Text = "Submit Anyway";
             btnSubmitAnyway.Visible = false;
             this.Controls.Add (btnSubmitAnyway);
@@ -658,22 +658,22 @@ namespace ConsoleApplication5
             lblQuestionName1.ForeColor = Color.White;
             this.Controls.Add (lblQuestionName1);
 
-            tbQuestionName1.Top = distanceFromTop;
-            tbQuestionName1.Left = lblQuestionName1.Right + smallOffset;
-            tbQuestionName1.Width = textBoxWidth;
-            tbQuestionName1.BackColor = BarColor;
-            this.Controls.Add (tbQuestionName1);
+            lblQuestionName1Answer.Top = distanceFromTop;
+            lblQuestionName1Answer.Left = lblQuestionName1.Right + smallOffset;
+            lblQuestionName1Answer.Width = questionNameWidth1;
+            lblQuestionName1Answer.BackColor = BarColor;
+            this.Controls.Add (lblQuestionName1Answer);
 
             //QuestionName 2
-            tbQuestionName2.Top = distanceFromTop;
-            tbQuestionName2.Left = tbQuestionName1.Right + smallOffset;
-            tbQuestionName2.Width = textBoxWidth2;
-            this.Controls.Add (tbQuestionName2);
+            lblQuestionName2Answer.Top = distanceFromTop;
+            lblQuestionName2Answer.Left = lblQuestionName1Answer.Right + smallOffset;
+            lblQuestionName2Answer.Width = questionNameWidth2;
+            this.Controls.Add (lblQuestionName2Answer);
 
-            tbQuestionName3.Top = distanceFromTop;
-            tbQuestionName3.Left = tbQuestionName2.Right + smallOffset;
-            tbQuestionName3.Width = textBoxWidth3;
-            this.Controls.Add (tbQuestionName3);
+            lblQuestionName3Answer.Top = distanceFromTop;
+            lblQuestionName3Answer.Left = lblQuestionName2Answer.Right + smallOffset;
+            lblQuestionName3Answer.Width = questionNameWidth3;
+            this.Controls.Add (lblQuestionName3Answer);
 
             distanceFromTop = distanceFromTop + verticalOffset;
 
@@ -853,7 +853,7 @@ namespace ConsoleApplication5
         /// Closes the warning and grades the test anyway, with unanswered questions counted as
         /// wrong.
         /// </summary>
-        private void btnSubmitAnway_Click (object sender, EventArgs e)
+        private void btnSubmitAnyway_Click (object sender, EventArgs e)
         {
             lblWarningSubmit.Visible = false;
             btnSubmitAnyway.Visible = false;

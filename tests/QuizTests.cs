@@ -53,7 +53,7 @@ namespace ConsoleApplication5.Tests
             using (MyForm form = Open())
             {
                 Press(form, "btnNext");
-                Assert.Equal(new[] { "Q1", "AB-101", "Gauges" }, new[] { Text(form, "tbQuestionName1"), Text(form, "tbQuestionName2"), Text(form, "tbQuestionName3") });
+                Assert.Equal(new[] { "Q1", "AB-101", "Gauges" }, new[] { Text(form, "lblQuestionName1Answer"), Text(form, "lblQuestionName2Answer"), Text(form, "lblQuestionName3Answer") });
                 Assert.Equal("gauge.png", Text(form, "lblPictureAnswer"));
                 Assert.Equal("q1.wav", Text(form, "lblSpeechAnswer"));
                 Assert.Equal("2", Text(form, "lblDifficultyAnswer"));
