@@ -506,27 +506,27 @@ namespace ConsoleApplication5 {
                 if (blankLines < MaxBlankLines) {
                     if (index < IndexMax) { index++; }
                     lineToBeParsed = AirBrakeSumText[index];
-                    if (lineToBeParsed.Length > 0) { extractAnswerText1(lineToBeParsed, questionBlock); };
+                    if (lineToBeParsed.Length > 0) { extractAnswerText1(lineToBeParsed, questionBlock); }
                 }
                 if (blankLines < MaxBlankLines) {
                     if (index < IndexMax) { index++; }
                     lineToBeParsed = AirBrakeSumText[index];
-                    if (lineToBeParsed.Length > 0) { extractAnswerText2(lineToBeParsed, questionBlock); };
+                    if (lineToBeParsed.Length > 0) { extractAnswerText2(lineToBeParsed, questionBlock); }
                 }
                 if (blankLines < MaxBlankLines) {
                     if (index < IndexMax) { index++; }
                     lineToBeParsed = AirBrakeSumText[index];
-                    if (lineToBeParsed.Length > 0) { extractAnswerText3(lineToBeParsed, questionBlock); };
+                    if (lineToBeParsed.Length > 0) { extractAnswerText3(lineToBeParsed, questionBlock); }
                 }
                 if (blankLines < MaxBlankLines) {
                     if (index < IndexMax) { index++; }
                     lineToBeParsed = AirBrakeSumText[index];
-                    if (lineToBeParsed.Length > 0) { extractAnswerText4(lineToBeParsed, questionBlock); };
+                    if (lineToBeParsed.Length > 0) { extractAnswerText4(lineToBeParsed, questionBlock); }
                 }
                 if (blankLines < MaxBlankLines) {
                     if (index < IndexMax) { index++; }
                     lineToBeParsed = AirBrakeSumText[index];
-                    if (lineToBeParsed.Length > 0) { extractAnswerText5(lineToBeParsed, questionBlock); lineToBeParsed = string.Empty; };
+                    if (lineToBeParsed.Length > 0) { extractAnswerText5(lineToBeParsed, questionBlock); lineToBeParsed = string.Empty; }
                 }
                 // The fifth answer line, blank or read above, is passed over, so the description is
                 // read from the first line after it that is not blank; the step after the loop leaves

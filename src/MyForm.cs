@@ -243,40 +243,40 @@ namespace ConsoleApplication5
             //Place the question text 10 below the top bar
             lblQuestionText.Top = lblTopBar.Height + 10;
             // At a width of 600 this is 600 - 10 - 100 = 490 pixels.
-            lblQuestionText.Width = (int)(this.Width - QuestionLeft - DistanceFromRightWall);
+            lblQuestionText.Width = this.Width - QuestionLeft - DistanceFromRightWall;
             lblQuestionText.Text = questionBlock.QuestionText;
             lblQuestionText.Height = 35;
 
             //Place each answer below the last
             lblAnswer1.Text = questionBlock.AnswerText1;
-			lblAnswer1.Left = (int)btnAnswer1.Right;
+			lblAnswer1.Left = btnAnswer1.Right;
 			lblAnswer1.Width = this.Width - btnAnswer1.Right - DistanceFromRightWall;
 			lblAnswer1.Top = lblQuestionText.Bottom + DistanceBetweenElements;
 
 			lblAnswer2.Text = questionBlock.AnswerText2;
-			lblAnswer2.Left = (int)btnAnswer2.Right;
+			lblAnswer2.Left = btnAnswer2.Right;
 			lblAnswer2.Width = this.Width - btnAnswer1.Right - DistanceFromRightWall;
 			lblAnswer2.Top = lblAnswer1.Bottom + DistanceBetweenElements;
 
 			lblAnswer3.Text = questionBlock.AnswerText3;
 			lblAnswer3.Width = this.Width - btnAnswer1.Right - DistanceFromRightWall;
 			lblAnswer3.Top = lblAnswer2.Bottom + DistanceBetweenElements;
-			lblAnswer3.Left = (int)btnAnswer3.Right;
+			lblAnswer3.Left = btnAnswer3.Right;
 
 			lblAnswer4.Text = questionBlock.AnswerText4;
 			lblAnswer4.Top = lblAnswer3.Bottom + DistanceBetweenElements;
 			lblAnswer4.Width = this.Width - btnAnswer1.Right - DistanceFromRightWall;
-			lblAnswer4.Left = (int)btnAnswer4.Right;
+			lblAnswer4.Left = btnAnswer4.Right;
 
 			lblAnswer5.Text = questionBlock.AnswerText5;
 			lblAnswer5.Top = lblAnswer4.Bottom + DistanceBetweenElements;
 			lblAnswer5.Width = this.Width - btnAnswer1.Right - DistanceFromRightWall;
-			lblAnswer5.Left = (int)btnAnswer5.Right;
+			lblAnswer5.Left = btnAnswer5.Right;
 
             // This text is replaced later by DescriptionText.
             lblDescription.Text = questionBlock.QuestionText;
             lblDescription.Top = lblAnswer5.Bottom + DistanceBetweenElements;
-			lblDescription.Width = (int)(this.Width - QuestionLeft - DistanceFromRightWall);
+			lblDescription.Width = this.Width - QuestionLeft - DistanceFromRightWall;
 
 			btnAnswer1.Top = lblAnswer1.Top;
 			btnAnswer2.Top = lblAnswer2.Top;
@@ -501,7 +501,7 @@ namespace ConsoleApplication5
             //Submit Warning
             lblWarningSubmit.Width = this.Width / 2;
             lblWarningSubmit.Height = this.Height / 4;
-            lblWarningSubmit.Left = this.Width/2 - lblWarningSubmit.Width/2;;
+            lblWarningSubmit.Left = this.Width/2 - lblWarningSubmit.Width/2;
             lblWarningSubmit.Top = this.Height /2 - lblWarningSubmit.Height/2;
 
             lblWarningSubmit.BackColor = BarColor;
