@@ -360,8 +360,7 @@ namespace ConsoleApplication5 {
         private void extractAnswerText1(string lineToBeParsed, QuestionBlock questionBlock) {
             Int32 index = 0;
             Int32 length = lineToBeParsed.Length;
-            char ch = lineToBeParsed[index];
-            ch = lineToBeParsed[index++];
+            char ch = lineToBeParsed[index++];
             while (index < length) {
                 // A star is taken as the correct-answer mark only in the first column; a star
                 // anywhere else stays part of the answer text. If more than one answer is starred,
@@ -382,8 +381,7 @@ namespace ConsoleApplication5 {
         private void extractAnswerText2(string lineToBeParsed, QuestionBlock questionBlock) {
             Int32 index = 0;
             Int32 length = lineToBeParsed.Length;
-            char ch = lineToBeParsed[index];
-            ch = lineToBeParsed[index++];
+            char ch = lineToBeParsed[index++];
             while (index < length) {
                 if ((ch == correct) && (index == 1)) {
                     questionBlock.Correct = 2;
@@ -401,8 +399,7 @@ namespace ConsoleApplication5 {
         private void extractAnswerText3(string lineToBeParsed, QuestionBlock questionBlock) {
             Int32 index = 0;
             Int32 length = lineToBeParsed.Length;
-            char ch = lineToBeParsed[index];
-            ch = lineToBeParsed[index++];
+            char ch = lineToBeParsed[index++];
             while (index < length) {
                 if ((ch == correct) && (index == 1)) {
                     questionBlock.Correct = 3;
@@ -420,8 +417,7 @@ namespace ConsoleApplication5 {
         private void extractAnswerText4(string lineToBeParsed, QuestionBlock questionBlock) {
             Int32 index = 0;
             Int32 length = lineToBeParsed.Length;
-            char ch = lineToBeParsed[index];
-            ch = lineToBeParsed[index++];
+            char ch = lineToBeParsed[index++];
             while (index < length) {
                 if ((ch == correct) && (index == 1)) {
                     questionBlock.Correct = 4;
@@ -439,8 +435,7 @@ namespace ConsoleApplication5 {
         private void extractAnswerText5(string lineToBeParsed, QuestionBlock questionBlock) {
             Int32 index = 0;
             Int32 length = lineToBeParsed.Length;
-            char ch = lineToBeParsed[index];
-            ch = lineToBeParsed[index++];
+            char ch = lineToBeParsed[index++];
             while (index < length) {
                 if ((ch == correct) && (index == 1)) {
                     questionBlock.Correct = 5;
