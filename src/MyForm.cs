@@ -391,9 +391,6 @@ namespace ConsoleApplication5
                 }
             }
 
-            int checkedAnswer = questionBlock.Answer;
-            int correctAnswer = questionBlock.Correct;
-
             lblDescription.Text = questionBlock.DescriptionText;
             lblQuestionCounter.Font = new Font ("Arial", (fontSize - 2));
             // Block 0 is the welcome page, so the total is Count - 1. The current index then
@@ -486,7 +483,6 @@ namespace ConsoleApplication5
             int questionNameWidth2 = 60;
             int questionNameWidth3 = 70;
 
-            int instructionTop = this.Top;
             int instructionHeight = 300;
 
             int QuestionLeft = 80;
@@ -970,17 +966,12 @@ namespace ConsoleApplication5
             //First Check if every question was answered
 
             int numDone = 0;
-            int numCorrect = 0;
             for (int i = 0; i < fileManager.QuestionBlocks.Count; ++i)
             {
                 QuestionBlock questionBlock = fileManager.QuestionBlocks[i];
                 if (questionBlock.Answer != 0)
                 {
                     numDone++;
-                }
-                if (questionBlock.Answer != 0 && questionBlock.Answer == questionBlock.Correct)
-                {
-                    numCorrect++;
                 }
             }
             // Compares against Count - 1, the number of real questions. Any other count opens the
@@ -1018,15 +1009,10 @@ namespace ConsoleApplication5
 			btnAnswer4.Enabled = false;
 			btnAnswer5.Enabled = false;
 
-            int numDone = 0;
             int numCorrect = 0;
             for (int i = 0; i < fileManager.QuestionBlocks.Count; ++i)
             {
                 QuestionBlock questionBlock = fileManager.QuestionBlocks[i];
-                if (questionBlock.Answer != 0)
-                {
-                    numDone++;
-                }
                 // Only a stored answer that equals Correct scores. An Answer of 0 never counts,
                 // even when Correct is 0.
                 if (questionBlock.Answer != 0 && questionBlock.Answer == questionBlock.Correct)
